@@ -9,7 +9,8 @@ using Xunit;
 public class LevelTests {
 
 	const string Pickup = "speed 4\nstay Truck StartStop 10\n";
-	const string Slots = Pickup + "enter Sheep Third\nenter Cow First\nenter Goat Second\n";
+	const string Animals = "enter Sheep Third\nenter Cow First\nenter Goat Second\n";
+	const string Slots = Pickup + Animals;
 
 	static string Run (string commands, int level = 1)
 	{
@@ -51,7 +52,7 @@ public class LevelTests {
 	[Fact]
 	public void SlotsTakeTheirOwnAnimalAndMovePlayToTheFinalStop ()
 	{
-		var o = Run (Pickup + "enter Goat First\nshow Goat\n" + Slots.Substring (Pickup.Length)
+		var o = Run (Pickup + "enter Goat First\nshow Goat\n" + Animals
 			+ "show Truck\nshow FinalStop\nshow PlayPanel\nshow COWInTruck\nshow GOATInTruck\nshow SHEEPInTruck\nshow Gate1");
 		Assert.Contains ("[IsRunning, True]", Shown (o, "Goat"));
 		Assert.Contains ("constraints=None", Shown (o, "Truck"));
@@ -110,7 +111,7 @@ public class LevelTests {
 	[Fact]
 	public void ClockStandsWhileLoadingThenRunsOut ()
 	{
-		var o = Run (Pickup + "wait 200\nshow GameOverPanel\n" + Slots.Substring (Pickup.Length) + "wait 121\nshow GameOverReason");
+		var o = Run (Pickup + "wait 200\nshow GameOverPanel\n" + Animals + "wait 121\nshow GameOverReason");
 		Assert.Contains ("active=False", Shown (o, "GameOverPanel"));
 		Assert.Contains ("text=Time Up", Shown (o, "GameOverReason"));
 	}
@@ -118,7 +119,7 @@ public class LevelTests {
 	[Fact]
 	public void SnowFallsWhileLoadingFromLevelTen ()
 	{
-		var o = Run (Pickup + "show Snow\n" + Slots.Substring (Pickup.Length) + "show Snow", 10);
+		var o = Run (Pickup + "show Snow\n" + Animals + "show Snow", 10);
 		Assert.Contains ("active=True", Shown (o, "Snow", 1));
 		Assert.Contains ("active=False", Shown (o, "Snow"));
 		Assert.Contains ("active=False", Shown (Run (Pickup + "show Snow"), "Snow"));
