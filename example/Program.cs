@@ -1,4 +1,4 @@
-// The start: does the engine's part for one level. It builds the level's objects in place of a
+// Does the engine's part for one level: it builds the level's objects in place of a
 // scene, runs frames of the stand-in engine, and plays the commands read from standard input.
 using System;
 using System.Collections;
