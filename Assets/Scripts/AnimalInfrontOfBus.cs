@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AnimalInfrontOfBus : MonoBehaviour {
 
-	GameObject temp;
+	GameObject animalInFront;
 	public bool animalintrigger=false;
 
 
@@ -12,7 +12,7 @@ public class AnimalInfrontOfBus : MonoBehaviour {
 		if (other.gameObject.name.Equals ("OnRoadGoat") || other.gameObject.name.Equals ("OnRoadCow") || other.gameObject.name.Equals ("OnRoadSheep") || other.gameObject.name.Equals ("OnRoadGoat2") || other.gameObject.name.Equals ("OnRoadCow2") || other.gameObject.name.Equals ("OnRoadSheep2"))
 		{
 			animalintrigger = true;
-			temp = other.gameObject;
+			animalInFront = other.gameObject;
 
 		}
 	}
@@ -22,6 +22,6 @@ public class AnimalInfrontOfBus : MonoBehaviour {
 	/// </summary>
 	public GameObject Return()
 	{
-		return temp;
+		return animalInFront;
 	}
 }

@@ -6,7 +6,7 @@ using System.Collections;
 /// and Third.
 /// </summary>
 public class AnimalLoader : MonoBehaviour {
-    int temp=0;
+    int playerStayCount=0;
     /// <summary>
     /// Static, so every slot adds to one shared count; Start resets it because statics outlive a
     /// scene reload.
@@ -67,8 +67,8 @@ public class AnimalLoader : MonoBehaviour {
 		if (col.CompareTag ("Player")) {
 			// Counts stay calls, about one per physics step, and is never reset, so the ten need
 			// not come in one visit.
-			temp++;
-			if (temp >= 10 && rccspeed.speed <= 5) {
+			playerStayCount++;
+			if (playerStayCount >= 10 && rccspeed.speed <= 5) {
 				// With its trigger off this stays no longer, so the block below runs once.
 				GetComponent<CapsuleCollider> ().enabled = false;
 
