@@ -166,7 +166,7 @@ public class AnimalLoader : MonoBehaviour {
 
         yield return new WaitForSeconds(5);
 
-        tempplayui.GetComponent<PlayUI>().LevelComplete();
+        tempplayui.LevelComplete();
     }
 
     /// <summary>
